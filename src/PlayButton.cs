@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PlayButton : MonoBehaviour {
+	public Globals gobal;
+	/// <summary>
+	/// Enter adds 0.1 per axis and exit removes it, so the two must stay paired.
+	/// </summary>
+	public void OnMouseEnter () {
+		transform.localScale += new Vector3(0.1f,0.1f,0.1f);
+	}
+	
+	public void OnMouseExit () {
+		transform.localScale -= new Vector3(0.1f,0.1f,0.1f);
+	}
+	
+	public void OnMouseUp () {
+		StartCoroutine(gobal.StartGame());
+	}
+	
+	public void OnMouseDown () {
+		transform.localScale = new Vector3(1,1,1);
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class RateButton : MonoBehaviour {
+	public string linkDroid;
+	public string linkIOS;
+	
+	public void OnMouseEnter () {
+		transform.localScale += new Vector3(0.1f,0.1f,0.1f);
+	}
+	
+	public void OnMouseExit () {
+		transform.localScale -= new Vector3(0.1f,0.1f,0.1f);
+	}
+	
+	public void OnMouseUp () {
+		transform.localScale = new Vector3(1,1,1);
+		// RateGame must exist on a component of this GameObject, or SendMessage logs an error.
+		SendMessage("RateGame");
+	}
+	
+	public void OnMouseDown () {
+		transform.localScale = new Vector3(1.1f,1.1f,1.1f);
+	}
+}

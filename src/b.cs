@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class b : MonoBehaviour {
+
+	private bool yep;
+
+
+	public void Start () {
+		renderer.enabled = false;
+		yep = false;
+		StartCoroutine(Blink());
+	}
+
+	/// <summary>
+	/// Shows the renderer for 0.1 seconds after each random 1 to 4 second wait.
+	/// </summary>
+	public IEnumerator Blink () {
+		while(!yep)
+		{
+			yield return new WaitForSeconds(Random.Range(1f,4f));
+			renderer.enabled = true;
+			yield return new WaitForSeconds(0.1f);
+			renderer.enabled = false;
+		}
+	}
+}
