@@ -9,7 +9,7 @@ public class MenuButton : MonoBehaviour {
 	private bool logged;
 	private Material myRend;
 
-	public void Start () {
+	public void Awake () {
 		myRend = renderer.material;
 	}
 

@@ -81,7 +81,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		base.StartCoroutine(this.myTrophy.CheckTrophy(true));
 	}
 
-	IEnumerator StartGame()
+	public IEnumerator StartGame()
 	{
 		this.bgAudio.audio.clip = this.bg1;
 		this.bgAudio.audio.Play();
@@ -593,7 +593,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		base.StartCoroutine(this.ShowTutorial());
 	}
 	
-	IEnumerator ClearStuff()
+	public IEnumerator ClearStuff()
 	{
 		print("WE CLEARING??");
 		this.tutorial.SetActive(false);

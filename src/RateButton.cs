@@ -14,11 +14,17 @@ public class RateButton : MonoBehaviour {
 	
 	public void OnMouseUp () {
 		transform.localScale = new Vector3(1,1,1);
-		// RateGame must exist on a component of this GameObject, or SendMessage logs an error.
 		SendMessage("RateGame");
 	}
 	
 	public void OnMouseDown () {
 		transform.localScale = new Vector3(1.1f,1.1f,1.1f);
+	}
+
+	public void RateGame () {
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+			Application.OpenURL(linkIOS);
+		else
+			Application.OpenURL(linkDroid);
 	}
 }

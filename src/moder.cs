@@ -1,0 +1,8 @@
+/// <summary>
+/// What a GenericButton does when released.
+/// </summary>
+public enum moder {
+	Return,
+	Options,
+	Rate
+}
