@@ -146,7 +146,7 @@ public static class Scenes
 		// The game view.
 		GameObject tapBox = Obj("TapBox", 0, 0, 1);
 		tapBox.layer = 8;
-		tapBox.AddComponent<BoxCollider>().size = new Vector3(12, 16, 0.1f);
+		tapBox.AddComponent<BoxCollider>().size = new Vector3(20, 20, 0.1f);
 		jenny.ref1 = Obj("Ref1", 0, 0).transform;
 		jenny.ref2 = Obj("Ref2", 0, 0).transform;
 		jenny.ref3 = Obj("Ref3", 0, 0).transform;

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public int renderQueue = 2000;
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Material(string name)
 		{
@@ -38,14 +37,6 @@ namespace UnityEngine
 
 		public void SetTexture(string propertyName, Texture texture)
 		{
-			textures[propertyName] = texture;
-		}
-
-		public Texture GetTexture(string propertyName)
-		{
-			Texture texture;
-			textures.TryGetValue(propertyName, out texture);
-			return texture;
 		}
 	}
 
@@ -81,17 +72,14 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float pitch = 1, volume = 1;
-		public bool isPlaying;
 
 		public void Play()
 		{
-			isPlaying = true;
 			Engine.Log(gameObject.name + " plays " + (clip == null ? "nothing" : clip.name));
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
 		}
 
 		public void PlayOneShot(AudioClip shot)
