@@ -40,7 +40,7 @@ public static class Program
 			case "touch":
 				Drag(w[0] == "touch", World(n[1], n[2]), World(n[3], n[4]));
 				break;
-			case "key":
+			case "key" when w.Length > 1 && w[1] == "escape":
 				Input.PressKey(KeyCode.Escape);
 				Frame();
 				break;

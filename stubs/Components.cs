@@ -113,29 +113,23 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Playing a clip sends each of its events' messages to the object that long after
+	/// <summary>Playing the clip sends each of its events' messages to the object that long after
 	/// the start; playing again starts over.</summary>
 	public class Animation : Component
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		Coroutine playing;
-
-		public void AddClip(AnimationClip added, string newName)
-		{
-			clips[newName] = added;
-		}
 
 		public bool Play()
 		{
 			return Play(clip);
 		}
 
+		/// <summary>False, as in Unity, when no clip has that name.</summary>
 		public bool Play(string animation)
 		{
-			AnimationClip named;
-			return clips.TryGetValue(animation, out named) && Play(named);
+			return clip != null && clip.name == animation && Play(clip);
 		}
 
 		bool Play(AnimationClip played)

@@ -80,6 +80,7 @@ public class GameTests
 		Assert.Equal(0.505f, Named("MenuButton").renderer.material.GetTextureOffset("_MainTex").y);
 		Assert.True(Named("Silhouette0").activeSelf);
 		Assert.False(Named("Char0").activeSelf);
+		Assert.False(Named("Sparkle").renderer.enabled);
 		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 	}
 
