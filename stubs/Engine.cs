@@ -56,17 +56,22 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.initialized && go.activeInHierarchy)
 					Enable(go);
-			foreach (MonoBehaviour b in Behaviours())
+			List<MonoBehaviour> all = new List<MonoBehaviour>();
+			foreach (GameObject go in objects)
+				foreach (Component c in go.components)
+					if (c is MonoBehaviour b)
+						all.Add(b);
+			foreach (MonoBehaviour b in all)
 				if (!b.started && Runs(b))
 				{
 					b.started = true;
 					Call(b, "Start", null);
 				}
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in all)
 				if (Runs(b))
 					Call(b, "FixedUpdate", null);
 			MouseMessages();
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in all)
 				if (Runs(b))
 					Call(b, "Update", null);
 			foreach (Coroutine r in routines.ToArray())
@@ -84,7 +89,7 @@ namespace UnityEngine
 			{
 				GUI.repaint = pass == 1;
 				GUI.drawn.Clear();
-				foreach (MonoBehaviour b in Behaviours())
+				foreach (MonoBehaviour b in all)
 					if (Runs(b))
 						Call(b, "OnGUI", null);
 			}
@@ -98,16 +103,6 @@ namespace UnityEngine
 				levelToLoad = -1;
 				Load(index);
 			}
-		}
-
-		static List<MonoBehaviour> Behaviours()
-		{
-			List<MonoBehaviour> all = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
-				foreach (Component c in go.components)
-					if (c is MonoBehaviour b)
-						all.Add(b);
-			return all;
 		}
 
 		static bool Runs(MonoBehaviour b)
