@@ -67,18 +67,14 @@ public static class Program
 	static void Click(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		Vector3 at = go != null ? Camera.main.WorldToScreenPoint(go.transform.position) : Vector3.zero;
-		if (go == null)
+		int b = GUI.lastFrame.FindIndex(g => g.text == name);
+		if (go == null && b < 0)
 		{
-			int b = GUI.lastFrame.FindIndex(g => g.text == name);
-			if (b < 0)
-			{
-				Engine.output("nothing named " + name);
-				return;
-			}
-			Rect r = GUI.lastFrame[b].rect;
-			at = new Vector3(r.x + r.width / 2, Screen.height - r.y - r.height / 2, 0);
+			Engine.output("nothing named " + name);
+			return;
 		}
+		Rect r = b < 0 ? new Rect() : GUI.lastFrame[b].rect;
+		Vector3 at = go != null ? World(go.transform.position.x, go.transform.position.y) : new Vector3(r.x + r.width / 2, Screen.height - r.y - r.height / 2, 0);
 		Input.SetMouse(at, true);
 		Frame();
 		Input.SetMouse(at, false);
@@ -105,13 +101,14 @@ public static class Program
 	static void Show()
 	{
 		Camera cam = Camera.main;
+		Vector3 c = cam.transform.position;
 		foreach (GameObject go in Engine.objects)
 		{
 			Renderer r = go.GetComponent<Renderer>();
 			TextMesh mesh = go.GetComponent<TextMesh>();
 			UILabel label = go.GetComponent<UILabel>();
 			string text = mesh != null ? mesh.text : label != null ? label.text : null;
-			Vector3 p = go.transform.position, s = go.transform.localScale, c = cam.transform.position;
+			Vector3 p = go.transform.position, s = go.transform.localScale;
 			if (!go.activeInHierarchy || (r != null ? !r.enabled : text == null))
 				continue;
 			if (Math.Abs(p.x - c.x) > cam.orthographicSize * Screen.width / Screen.height || Math.Abs(p.y - c.y) > cam.orthographicSize)
