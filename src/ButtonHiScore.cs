@@ -9,14 +9,14 @@ public class ButtonHiScore : MonoBehaviour {
 	public GameObject menuButtons;
 
 	/// <summary>
-	/// Enter and exit add and subtract 0.1, so they must come in pairs.
+	/// Enter adds 0.1; exit returns the button to unit scale, as a press does.
 	/// </summary>
 	public void OnMouseEnter () {
 		transform.localScale += new Vector3(0.1f,0.1f,0.1f);
 	}
 
 	public void OnMouseExit () {
-		transform.localScale -= new Vector3(0.1f,0.1f,0.1f);
+		transform.localScale = new Vector3(1,1,1);
 	}
 
 	public IEnumerator OnMouseUp () {

@@ -157,16 +157,16 @@ public class MyDragBoxJenny : MonoBehaviour
 				this.x2 = this.ref2.position.x;
 				this.y1 = this.ref1.position.y;
 				this.y2 = this.ref2.position.y;
+				this.hori = ((this.x1 < this.x2) ? (this.x2 - this.x1) : (this.x1 - this.x2));
+				this.verti = ((this.y1 < this.y2) ? (this.y2 - this.y1) : (this.y1 - this.y2));
 				if (this.score == 0)
 				{
 					this.ref3.position = (this.ref1.position - this.ref2.position) * 0.5f + this.ref2.position;
 					this.resultRoot.position = this.ref3.position;
-					this.percent = ((this.hori > this.verti) ? (this.verti / this.hori) : (this.hori / this.verti));
+					this.percent = ((this.hori > this.verti) ? (this.verti / this.hori) : (this.verti > 0f ? this.hori / this.verti : 1f));
 					this.percent = Mathf.Ceil(this.percent * 100f);
 					this.resultText.text = RuntimeServices.op_Addition(this.percent, "%");
 				}
-				this.hori = ((this.x1 < this.x2) ? (this.x2 - this.x1) : (this.x1 - this.x2));
-				this.verti = ((this.y1 < this.y2) ? (this.y2 - this.y1) : (this.y1 - this.y2));
 				this.selectionLine.SetTextureScale(1f, -Time.time * 2f % 1f);
 			}
 			if (Input.GetMouseButtonUp(0) && this.validHit)
@@ -546,6 +546,7 @@ public class MyDragBoxJenny : MonoBehaviour
 			timer += Time.deltaTime;
 			yield return null;
 		}
+		this.finalScore.text = RuntimeServices.op_Addition("Score: ", this.score);
 	}
 	
 	void SoundCheck()

@@ -72,7 +72,7 @@ public class MyDragBoxTouch : MonoBehaviour{
 			if (Input.GetTouch(0).phase == TouchPhase.Moved) { 
 				selectionLine.MakeRect(originalPos, Input.GetTouch(0).position);
 				selectionLine.Draw();
-				finalPos = Input.mousePosition;
+				finalPos = Input.GetTouch(0).position;
 				
 				ray = Camera.main.ScreenPointToRay(originalPos);
 				ray2 = Camera.main.ScreenPointToRay(finalPos);

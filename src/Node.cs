@@ -79,8 +79,8 @@ public class Node : MonoBehaviour {
 			if(!dead)
 				StartCoroutine(Globals.faller[Globals.fallCount].Activate(transform.position, myType));
 			dead = true;
-			// This path wraps the index after 3, cycling four fallers.
-			if(Globals.fallCount == 3)
+			// This path wraps the index from 3 on (Hide may leave it higher), cycling four fallers.
+			if(Globals.fallCount >= 3)
 				Globals.fallCount = 0;
 			else
 				Globals.fallCount++;

@@ -9,7 +9,7 @@ public class RateButton : MonoBehaviour {
 	}
 	
 	public void OnMouseExit () {
-		transform.localScale -= new Vector3(0.1f,0.1f,0.1f);
+		transform.localScale = new Vector3(1,1,1);
 	}
 	
 	public void OnMouseUp () {

@@ -13,7 +13,7 @@ public class RetryButton : MonoBehaviour
 
 	public virtual void OnMouseExit()
 	{
-		transform.localScale = transform.localScale - new Vector3(0.1f, 0.1f, 0.1f);
+		transform.localScale = new Vector3(1, 1, 1);
 	}
 
 	public virtual void OnMouseUp()

@@ -15,6 +15,7 @@ public class RewardScript : MonoBehaviour {
 	}
 	
 	public void PlayBG () {
+		StopAllCoroutines();
 		audio.volume = 1;
 		audio.Play ();
 	}

@@ -49,7 +49,7 @@ public class Trophy : MonoBehaviour {
 			proLogo = true;
 		}
 		while(actives == true){
-			if(best >= threshold[num]){
+			if(num < chara.Length && best >= threshold[num]){
 				trophyLock = true;
 				chara[num].SetActive(true);
 				silh[num].SetActive(false);

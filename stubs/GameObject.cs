@@ -171,6 +171,13 @@ namespace UnityEngine
 			return r;
 		}
 
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine r in Engine.routines)
+				if (r.owner == this)
+					r.done = true;
+		}
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.repeats.Add(new Coroutine { owner = this, method = methodName, time = Time.time + time, rate = repeatRate });

@@ -231,6 +231,10 @@ public class GameTests
 		Assert.False(Named("Silhouette1").activeSelf);
 		Assert.False(Named("Char2").activeSelf);
 		Assert.False(Named("RewardScreen").activeSelf);
+		Start(1, int.MaxValue);
+		Do("wait 0.5");
+		Assert.True(Named("Char7").activeSelf);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 	}
 
 	[Fact]
