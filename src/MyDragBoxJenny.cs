@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 
@@ -165,7 +164,7 @@ public class MyDragBoxJenny : MonoBehaviour
 					this.resultRoot.position = this.ref3.position;
 					this.percent = ((this.hori > this.verti) ? (this.verti / this.hori) : (this.verti > 0f ? this.hori / this.verti : 1f));
 					this.percent = Mathf.Ceil(this.percent * 100f);
-					this.resultText.text = RuntimeServices.op_Addition(this.percent, "%");
+					this.resultText.text = this.percent + "%";
 				}
 				this.selectionLine.SetTextureScale(1f, -Time.time * 2f % 1f);
 			}
@@ -218,7 +217,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		if (this.percent >= 97f)
 		{
 			this.resultText.color = this.resultColor[2];
-			this.resultText.text = RuntimeServices.op_Addition(this.percent, "%\nGood");
+			this.resultText.text = this.percent + "%\nGood";
 			base.StartCoroutine(this.CheckBox(true));
 			return;
 		}
@@ -226,19 +225,19 @@ public class MyDragBoxJenny : MonoBehaviour
 		int message = UnityEngine.Random.Range(0, 4);
 		if (message == 0)
 		{
-			this.resultText.text = RuntimeServices.op_Addition(this.percent, "%\nOh No!");
+			this.resultText.text = this.percent + "%\nOh No!";
 		}
 		else if (message == 1)
 		{
-			this.resultText.text = RuntimeServices.op_Addition(this.percent, "%\nToo low!");
+			this.resultText.text = this.percent + "%\nToo low!";
 		}
 		else if (message == 2)
 		{
-			this.resultText.text = RuntimeServices.op_Addition(this.percent, "%\nUnlucky!");
+			this.resultText.text = this.percent + "%\nUnlucky!";
 		}
 		else if (message == 3)
 		{
-			this.resultText.text = RuntimeServices.op_Addition(this.percent, "%\nFail!");
+			this.resultText.text = this.percent + "%\nFail!";
 		}
 		base.StartCoroutine(this.CheckBox(false));
 	}
@@ -511,7 +510,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		else if(this.score >= 48)
 			this.uniRater.SendMessage("CheckRate");
 			
-		this.bestScore.text = RuntimeServices.op_Addition("Best Score: ", myBestScore);
+		this.bestScore.text = "Best Score: " + myBestScore;
 		this.gameOver = true;
 		this.finalScore.text = "Score: 0";
 		this.scoreText.renderer.enabled = false;
@@ -542,11 +541,11 @@ public class MyDragBoxJenny : MonoBehaviour
 		while (timer < 1f)
 		{
 			scoreCount = (int)Mathf.Lerp(0f, (float)(this.score + 1), timer);
-			this.finalScore.text = RuntimeServices.op_Addition("Score: ", scoreCount);
+			this.finalScore.text = "Score: " + scoreCount;
 			timer += Time.deltaTime;
 			yield return null;
 		}
-		this.finalScore.text = RuntimeServices.op_Addition("Score: ", this.score);
+		this.finalScore.text = "Score: " + this.score;
 	}
 	
 	void SoundCheck()
