@@ -7,19 +7,17 @@ public class AndroidBackButton : MonoBehaviour {
 	public MyHighScore hs;
 
 	public void Update () {
-		bool on = true;
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			// An open best-score panel takes the back key before any scene handling.
-			if(Globals.hsActive == on)
+			if(Globals.hsActive)
 			{
 				StartCoroutine(hs.CloseHS());
 			}
 			else
 			{	
-				int sc = Globals.scene;
 				// Scene 0 and unknown scenes quit; scenes 2 and 3 ignore the key.
-				switch(sc)
+				switch(Globals.scene)
 				{
 					case 0: 
 						Application.Quit();

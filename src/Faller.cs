@@ -33,8 +33,7 @@ public class Faller : MonoBehaviour {
 			yield return null;
 		}
 		Vector3 currPos = transform.position;
-		float newY = -5.8f;
-		currPos.y = newY;
+		currPos.y = -5.8f;
 		transform.position = currPos;
 		animation.Play();
 		falling = false;

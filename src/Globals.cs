@@ -57,7 +57,7 @@ public class Globals : MonoBehaviour {
 
 		faller = new Faller[fallerr.Length];
 		for(int i=0; i<fallerr.Length; i++)
-		faller[i] = (Faller)fallerr[i].GetComponent(typeof(Faller));
+		faller[i] = fallerr[i].GetComponent<Faller>();
 		print ("Fallers initialised");
 	}
 

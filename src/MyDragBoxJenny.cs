@@ -109,10 +109,9 @@ public class MyDragBoxJenny : MonoBehaviour
 	{
 		this.resultText.transform.parent.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 		this.resultText.transform.parent.position = new Vector3(100f, 0f, 0f);
-		float a = 0.9f;
-		Color h = this.resultText.renderer.material.color;
-		h.a = a;
-		this.resultText.renderer.material.color = h;
+		Color color = this.resultText.renderer.material.color;
+		color.a = 0.9f;
+		this.resultText.renderer.material.color = color;
 		this.resultText.color = Color.white;
 	}
 	
@@ -245,7 +244,7 @@ public class MyDragBoxJenny : MonoBehaviour
 	IEnumerator CheckBox(bool wat)
 	{
 		int oldScore = Globals.jennyScore;
-		for (int i = 0; i < this.currentLevel; i = i + 1)
+		for (int i = 0; i < this.currentLevel; i++)
 		{
 			if (wat == true)
 			{
@@ -426,7 +425,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		}
 		Globals.sfx.PlaySound(4);
 		this.StartCoroutine(this.RestartSound());
-		for (int i = 0; i < this.currentLevel; i = i + 1)
+		for (int i = 0; i < this.currentLevel; i++)
 		{
 			this.myBox[i].SetLimits(this.currentLevel);
 		}
@@ -540,7 +539,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		int scoreCount = 0;
 		while (timer < 1f)
 		{
-			scoreCount = (int)Mathf.Lerp(0f, (float)(this.score + 1), timer);
+			scoreCount = (int)Mathf.Lerp(0f, this.score + 1, timer);
 			this.finalScore.text = "Score: " + scoreCount;
 			timer += Time.deltaTime;
 			yield return null;
@@ -578,7 +577,7 @@ public class MyDragBoxJenny : MonoBehaviour
 		this.gameOverPanel.animation.Play("GameOverExit");
 		this.score = 0;
 		this.currentLevel = 1;
-		for (int i = 0; i < this.currentLevel; i = i + 1)
+		for (int i = 0; i < this.currentLevel; i++)
 		{
 			this.myBox[i].SetLimits(this.currentLevel);
 		}
@@ -603,9 +602,8 @@ public class MyDragBoxJenny : MonoBehaviour
 		this.gameOver = true;
 		for (int i = 0; i < 4; i++)
 		{
-			int a = 100;
 			Vector3 position = this.myBox[i].transform.position;
-			position.x = a;
+			position.x = 100;
 			this.myBox[i].transform.position = position;
 			yield return new WaitForSeconds(0.1f);
 		}

@@ -70,10 +70,9 @@ public class Node : MonoBehaviour {
 	
 	public void HideJenny(int type){
 
-		bool a = true;
 		// Only highlighted nodes are collected unless type is 3. The dead flag lets a node spawn
 		// at most one faller until Engage clears it.
-		if(highlight == a || type == 3){
+		if(highlight == true || type == 3){
 			Globals.jennyScore += 1;
 			highlight = false;
 			if(!dead)

@@ -8,7 +8,7 @@ public class RetryButton : MonoBehaviour
 
 	public virtual void OnMouseEnter()
 	{
-		transform.localScale = transform.localScale + new Vector3(0.1f, 0.1f, 0.1f);
+		transform.localScale += new Vector3(0.1f, 0.1f, 0.1f);
 	}
 
 	public virtual void OnMouseExit()
@@ -31,10 +31,6 @@ public class RetryButton : MonoBehaviour
 	}
 
 	public virtual void Main()
-	{
-	}
-
-	public RetryButton()
 	{
 	}
 }

@@ -82,7 +82,7 @@ public class Trophy : MonoBehaviour {
 			unlocks[u].SetActive(false);
 		ray.renderer.material.color = rayColor[numb];
 		unlocks[numb].SetActive(true);
-		TextMesh yup = (TextMesh)charNameTxt.GetComponent (typeof(TextMesh));
+		TextMesh yup = charNameTxt.GetComponent<TextMesh>();
 		yup.text = charName[numb];
 		yup.color = charColor[numb];
 		rewardScreen.SetActive(true);
