@@ -204,7 +204,7 @@ public static class Scenes
 		jenny.hiScoreTxt.SetActive(false);
 		GenericButton returnButton = Button("Return", -3, 5.8f).AddComponent<GenericButton>();
 		returnButton.gobal = globals;
-		returnButton.mode = moder.Return;
+		returnButton.mode = ButtonMode.Return;
 		Sprite("Clouds", -2, 5.9f, 2).AddComponent<Cloud>();
 
 		// The trophies: characters on the menu, the reward screen in the game view.
@@ -262,7 +262,7 @@ public static class Scenes
 		ResetScore resetScore = Button("ResetScore", -10, -5.6f, 0, menuButtons).AddComponent<ResetScore>();
 		resetScore.myTrophy = trophy;
 		resetScore.myFB = fb;
-		moder[] modes = { moder.Options, moder.Rate };
+		ButtonMode[] modes = { ButtonMode.Options, ButtonMode.Rate };
 		for (int i = 0; i < 2; i++)
 		{
 			GenericButton generic = Button(modes[i].ToString(), -12.5f + i * 5, -5.6f, 0, menuButtons).AddComponent<GenericButton>();
@@ -274,7 +274,7 @@ public static class Scenes
 		menuButton.tex1 = new Texture { name = "tex1" };
 		menuButton.tex2 = new Texture { name = "tex2" };
 		Sprite("Sun", -12.5f, 5, 1).AddComponent<Rotate>().speed = new Vector3(0, 0, -20);
-		Sprite("Sparkle", -8, 4.5f).AddComponent<b>();
+		Sprite("Sparkle", -8, 4.5f).AddComponent<Blinker>();
 		Sprite("Ground", -10, -6.2f, 1).AddComponent<SetRender>().que = 1000;
 
 		// The ad view.

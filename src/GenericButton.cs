@@ -4,7 +4,7 @@ using UnityEngine;
 public class GenericButton : MonoBehaviour {
 
 	public Globals gobal;
-	public moder mode;
+	public ButtonMode mode;
 
 	/// <summary>
 	/// Hover sets an absolute scale, so repeated enter or exit events cannot drift it.
@@ -21,16 +21,16 @@ public class GenericButton : MonoBehaviour {
 		switch(mode)
 		{
 			// Return slides the camera back to the menu.
-			case moder.Return:
+			case ButtonMode.Return:
 			StartCoroutine(gobal.BacktoMenu());
 			Globals.sfx.PlaySound(10);
 			break;
 			
-			case moder.Options:
+			case ButtonMode.Options:
 				print ("OPTIONS");
 			break;
 			
-			case moder.Rate:
+			case ButtonMode.Rate:
 				print("RATE");
 			break;
 		}

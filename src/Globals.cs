@@ -65,8 +65,8 @@ public class Globals : MonoBehaviour {
 		cam.position = cam1Pos.position;
 	}
 	
-	public void SetHS (bool yup) {
-		hsActive = yup;
+	public void SetHS (bool active) {
+		hsActive = active;
 	}
 
 	public IEnumerator StartGame () {
@@ -81,7 +81,7 @@ public class Globals : MonoBehaviour {
 			// SmoothStep.
 			t+= Time.deltaTime*2;
 			float value = Mathf.Lerp(currCam, cam2Pos.position.x,Mathf.SmoothStep(0,1,t));
-			Vector3 rr = cam.position; rr.x = value; cam.position = rr;
+			Vector3 camPos = cam.position; camPos.x = value; cam.position = camPos;
 			yield return null;
 		}
 		scene = 1;
@@ -103,7 +103,7 @@ public class Globals : MonoBehaviour {
 		{
 			t+= Time.deltaTime*2;
 			float value = Mathf.Lerp(currCam, cam1Pos.position.x,Mathf.SmoothStep(0,1,t));
-			Vector3 rr = cam.position; rr.x = value; cam.position = rr;
+			Vector3 camPos = cam.position; camPos.x = value; cam.position = camPos;
 			yield return null;
 		}
 		cam.position = cam1Pos.position;

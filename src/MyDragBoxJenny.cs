@@ -241,12 +241,12 @@ public class MyDragBoxJenny : MonoBehaviour
 		base.StartCoroutine(this.CheckBox(false));
 	}
 	
-	IEnumerator CheckBox(bool wat)
+	IEnumerator CheckBox(bool passed)
 	{
 		int oldScore = Globals.jennyScore;
 		for (int i = 0; i < this.currentLevel; i++)
 		{
-			if (wat == true)
+			if (passed == true)
 			{
 				this.myBox[i].HideJenny(1);
 			}
@@ -263,7 +263,7 @@ public class MyDragBoxJenny : MonoBehaviour
 			Globals.sfx.PlaySound(6);
 			yield break;
 		}
-		if(Globals.jennyScore > oldScore && wat == true)
+		if(Globals.jennyScore > oldScore && passed == true)
 		{
 			this.resultRoot.position = this.ref3.position;
 			this.resultRoot.animation.Play();
@@ -289,7 +289,7 @@ public class MyDragBoxJenny : MonoBehaviour
 			base.StartCoroutine(this.Pulse("none"));
 			base.StartCoroutine(this.GameOverPanel());
 		}
-		if (Globals.jennyScore >= this.currentLevel && wat == true)
+		if (Globals.jennyScore >= this.currentLevel && passed == true)
 		{
 			yield return new WaitForSeconds(0.2f);
 			this.tallyPt++;

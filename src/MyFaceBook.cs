@@ -11,7 +11,7 @@ public class MyFaceBook : MonoBehaviour {
 	/// <summary>
 	/// Posts the best score to the wall, logging in first when needed.
 	/// </summary>
-	public void Feeed () {
+	public void Feed () {
 		if(FB.IsLoggedIn)
 			Post();
 		else

@@ -71,14 +71,14 @@ public class MyRevMob : MonoBehaviour{
 		showingAd = true;
 		bannerShowing = true;
 		float t = 0;
-		float yep = theCam.position.y;
+		float startY = theCam.position.y;
 		Vector3 camPos;
 		fullscreen.Show();
 		
 		while(t <= 1f){
 			t += Time.deltaTime*3;
 			camPos = theCam.position;
-			camPos.y = Mathf.Lerp(yep, adPos.position.y, Mathf.SmoothStep(0,1,t));
+			camPos.y = Mathf.Lerp(startY, adPos.position.y, Mathf.SmoothStep(0,1,t));
 			theCam.position = camPos;
 			yield return null;
 		}
@@ -93,11 +93,11 @@ public class MyRevMob : MonoBehaviour{
 			yield return new WaitForSeconds(.2f);
 		
 		t = 0;
-		yep = theCam.position.y;
+		startY = theCam.position.y;
 		while(t <= 1f){
 			t += Time.deltaTime*3;
 			camPos = theCam.position;
-			camPos.y = Mathf.Lerp(yep, gamePos.position.y, Mathf.SmoothStep(0,1,t));
+			camPos.y = Mathf.Lerp(startY, gamePos.position.y, Mathf.SmoothStep(0,1,t));
 			theCam.position = camPos;
 			yield return null;
 		}

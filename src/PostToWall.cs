@@ -15,7 +15,7 @@ public class PostToWall : MonoBehaviour {
 		// Ignored while Globals.hsActive is set, and the scale then stays at the pressed 1.1.
 		if(Globals.hsActive == false){
 			transform.localScale = new Vector3(1,1,1);
-			myFB.Feeed();
+			myFB.Feed();
 		}
 	}
 	

@@ -82,9 +82,9 @@ public class Trophy : MonoBehaviour {
 			unlocks[u].SetActive(false);
 		ray.renderer.material.color = rayColor[numb];
 		unlocks[numb].SetActive(true);
-		TextMesh yup = charNameTxt.GetComponent<TextMesh>();
-		yup.text = charName[numb];
-		yup.color = charColor[numb];
+		TextMesh nameText = charNameTxt.GetComponent<TextMesh>();
+		nameText.text = charName[numb];
+		nameText.color = charColor[numb];
 		rewardScreen.SetActive(true);
 		yield return new WaitForSeconds (3.5f);
 		// The collider that closes the screen appears only after 3.5 s.
@@ -94,13 +94,13 @@ public class Trophy : MonoBehaviour {
 	public void CloseUnlocks () {
 		rewardCollider.SetActive(false);
 		rewardScreen.animation.Play("UnockExit");
-		StartCoroutine(WAT());
+		StartCoroutine(HideRewardScreen());
 	}
 	
 	/// <summary>
 	/// Waits out the exit animation before hiding the screen and releasing CheckTrophy.
 	/// </summary>
-	public IEnumerator WAT () {
+	public IEnumerator HideRewardScreen () {
 		yield return new WaitForSeconds (0.4f);
 		rewardScreen.SetActive(false);
 		trophyLock = false;

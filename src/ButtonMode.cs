@@ -1,7 +1,7 @@
 /// <summary>
 /// What a GenericButton does when released.
 /// </summary>
-public enum moder {
+public enum ButtonMode {
 	Return,
 	Options,
 	Rate

@@ -2,14 +2,14 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public class b : MonoBehaviour {
+public class Blinker : MonoBehaviour {
 
-	private bool yep;
+	private bool stopped;
 
 
 	public void Start () {
 		renderer.enabled = false;
-		yep = false;
+		stopped = false;
 		StartCoroutine(Blink());
 	}
 
@@ -17,7 +17,7 @@ public class b : MonoBehaviour {
 	/// Shows the renderer for 0.1 seconds after each random 1 to 4 second wait.
 	/// </summary>
 	public IEnumerator Blink () {
-		while(!yep)
+		while(!stopped)
 		{
 			yield return new WaitForSeconds(Random.Range(1f,4f));
 			renderer.enabled = true;
